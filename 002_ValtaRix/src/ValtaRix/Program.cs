@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace ValtaRix
@@ -11,13 +12,32 @@ namespace ValtaRix
         [STAThread]
         static void Main(string[] args)
         {
-            // Expects two arguments, the culture name for the interface first, then the path of
-            // the XML file list.
-            string lngstring = args[0];
-            string filelist = args[1];
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new PhotoUploader(filelist,lngstring));
+
+            // With no arguments the helper only shows this error and exits; the launching
+            // application must pass at least the photo path.
+            if (args.Count() < 1)
+            {
+                MessageBox.Show("This program can only be launched from inside Quaretix Photo Studio.", "Error",
+                MessageBoxButtons.OK,MessageBoxIcon.Error);
+            }
+            else
+            {
+                if (args.Count() < 2)
+                {
+                    // A lone path argument falls back to the Czech interface culture.
+                    Application.Run(new PhotoUploader(args[0].ToString(), "cs-CZ"));
+                }
+                else
+                {
+                    // Arguments past the second are ignored.
+                    Application.Run(new PhotoUploader(args[0].ToString(), args[1].ToString()));
+                }
+
+            }
         }
     }
+
+
 }
