@@ -1105,19 +1105,20 @@ namespace ValtaRix
         }
 
         /// <summary>
-        /// The stored login is cleared before expiry is attempted, so the following Login cannot
-        /// reuse the old session. Expiry errors are ignored because the local data is already gone.
+        /// The session is expired while its key is still set, then the stored login is cleared, so
+        /// the following Login cannot reuse the old session. Expiry errors are ignored because the
+        /// local data is cleared anyway.
         /// </summary>
         private void buttonNewConnect_Click(object sender, EventArgs e)
         {
-            ResetLogin();
-            SaveLogin();
             try
             {
                 facebookService1.Api.Auth.ExpireSession();
             }
             catch
             {}
+            ResetLogin();
+            SaveLogin();
 
            if (!Login())
            {

@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test gets new stand-in folders and an empty registry key (the registry lives under the
+/// HOME that test.runsettings gives), and message boxes are answered by Reply.
+/// </summary>
+public abstract class UploaderTest : IDisposable
+{
+    protected readonly string Folder = Path.Combine(Path.GetTempPath(), "photouploader-" + Guid.NewGuid().ToString("N"));
+    protected static readonly string Examples = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../example"));
+    protected readonly List<string> Messages = new List<string>();
+    protected Func<string, DialogResult> Reply = text => DialogResult.No;
+    protected bool CloseWindows;
+    private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+
+    protected UploaderTest()
+    {
+        Directory.CreateDirectory(Folder);
+        Environment.SetEnvironmentVariable("FACEBOOK_STUB_ROOT", Path.Combine(Folder, "facebook"));
+        Environment.SetEnvironmentVariable("FACEBOOK_STUB_ACCOUNT", "alice");
+        Environment.SetEnvironmentVariable("PICASA_STUB_ROOT", Path.Combine(Folder, "picasa"));
+        Registry.CurrentUser.DeleteSubKeyTree("Software\\Quaretix", false);
+        timer.Interval = 50;
+        timer.Tick += delegate
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+            {
+                if (f.Modal)
+                {
+                    string text = (string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+                    Messages.Add(text);
+                    f.DialogResult = Reply(text);
+                }
+                else if (CloseWindows)
+                    f.Close();
+            }
+        };
+        timer.Start();
+    }
+
+    public void Dispose()
+    {
+        timer.Stop();
+        foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+            f.Close();
+        Directory.Delete(Folder, true);
+    }
+
+    /// <summary>
+    /// Writes a file list of the given elements, or of both example photos with their details.
+    /// </summary>
+    protected string FileList(params string[] elements)
+    {
+        if (elements.Length == 0)
+            elements = new[] {
+                "<file path=\"" + Examples + "/photo1.jpg\" T=\"Harbour\" D=\"At dusk\" CAM_LATITUDE=\"50.0875\" CAM_LONGITUDE=\"14.4214\"/>",
+                "<file path=\"" + Examples + "/photo2.jpg\" T=\"Garden\" D=\"In spring\"/>" };
+        string path = Path.Combine(Folder, Guid.NewGuid().ToString("N") + ".xml");
+        File.WriteAllText(path, "<files>" + string.Join("", elements) + "</files>");
+        return path;
+    }
+
+    /// <summary>
+    /// Starts the program as the photo application does; CloseWindows ends its window.
+    /// </summary>
+    protected static void Main(Type program, params string[] args)
+    {
+        program.Assembly.EntryPoint.Invoke(null, new object[] { args });
+    }
+
+    protected static T Show<T>(T form) where T : Form
+    {
+        form.Show();
+        Pump();
+        return form;
+    }
+
+    protected static void Pump()
+    {
+        for (int i = 0; i < 10; i++)
+        {
+            Application.DoEvents();
+            Thread.Sleep(10);
+        }
+    }
+
+    protected static T Get<T>(object o, string name)
+    {
+        return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
+    }
+
+    protected static object Call(object o, string name, params object[] args)
+    {
+        return o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, args);
+    }
+
+    protected static void Click(object form, string button)
+    {
+        Get<Button>(form, button).PerformClick();
+        Pump();
+    }
+
+    protected static void Type(object form, string textBox, string text)
+    {
+        Get<TextBox>(form, textBox).Text = text;
+    }
+
+    protected static bool Key(Form form, Control focus, Keys keys)
+    {
+        form.ActiveControl = focus;
+        Message msg = Message.Create(form.Handle, 0x100, IntPtr.Zero, IntPtr.Zero);
+        return (bool)Call(form, "ProcessCmdKey", msg, keys);
+    }
+
+    protected static System.Drawing.Size ImageSize(string path)
+    {
+        using (System.Drawing.Image image = System.Drawing.Image.FromFile(path))
+            return image.Size;
+    }
+
+    protected static RegistryKey Settings(string name)
+    {
+        return Registry.CurrentUser.CreateSubKey("Software\\Quaretix\\" + name);
+    }
+}
