@@ -78,6 +78,39 @@ public abstract class UploaderTest : IDisposable
         program.Assembly.EntryPoint.Invoke(null, new object[] { args });
     }
 
+    /// <summary>
+    /// Job 1 of both programs: the start from the photo application.
+    /// </summary>
+    protected void CheckStart(Type uploader)
+    {
+        Main(uploader);
+        Assert.Equal(new[] { "This program can only be launched from inside Quaretix Photo Studio." }, Messages);
+        CloseWindows = true;
+        Main(uploader, FileList());
+        Assert.Equal("cs-CZ", Thread.CurrentThread.CurrentUICulture.Name);
+        Main(uploader, FileList(), "en-US");
+        Assert.Equal("en-US", Thread.CurrentThread.CurrentUICulture.Name);
+        Form form = (Form)Activator.CreateInstance(uploader, FileList(), "en-US");
+        Assert.Equal(FormStartPosition.CenterScreen, form.StartPosition);
+        Assert.Same(Get<TabPage>(form, "tabStart"), Get<TabControl>(form, "tabControl").SelectedTab);
+    }
+
+    /// <summary>
+    /// Job 10 of both programs: on the album page no key changes the page.
+    /// </summary>
+    protected static void CheckKeys(Form form)
+    {
+        TabControl tabs = Get<TabControl>(form, "tabControl");
+        TextBox name = Get<TextBox>(form, "textNewAlbumName");
+        Assert.True(Key(form, tabs, Keys.Left));
+        Assert.True(Key(form, tabs, Keys.Right));
+        Assert.True(Key(form, tabs, Keys.Home));
+        Assert.True(Key(form, tabs, Keys.End));
+        Assert.True(Key(form, name, Keys.Tab | Keys.Control));
+        Assert.False(Key(form, name, Keys.Right));
+        Assert.Same(Get<TabPage>(form, "tabPagesSelectAlbum"), tabs.SelectedTab);
+    }
+
     protected static T Show<T>(T form) where T : Form
     {
         form.Show();

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using ValleDor;
 using Xunit;
@@ -46,16 +45,7 @@ public class ValleDorTests : UploaderTest
     [Fact]
     public void P1_StartsFromTheFileListAndCulture()
     {
-        Main(typeof(PhotoUploader));
-        Assert.Equal(new[] { "This program can only be launched from inside Quaretix Photo Studio." }, Messages);
-        CloseWindows = true;
-        Main(typeof(PhotoUploader), FileList());
-        Assert.Equal("cs-CZ", Thread.CurrentThread.CurrentUICulture.Name);
-        Main(typeof(PhotoUploader), FileList(), "en-US");
-        Assert.Equal("en-US", Thread.CurrentThread.CurrentUICulture.Name);
-        PhotoUploader form = new PhotoUploader(FileList(), "en-US");
-        Assert.Equal(FormStartPosition.CenterScreen, form.StartPosition);
-        Assert.Same(Get<TabPage>(form, "tabStart"), Page(form));
+        CheckStart(typeof(PhotoUploader));
     }
 
     [Fact]
@@ -209,12 +199,6 @@ public class ValleDorTests : UploaderTest
     [Fact]
     public void P10_KeysNeverChangeThePage()
     {
-        PhotoUploader form = SignIn();
-        TabControl tabs = Get<TabControl>(form, "tabControl");
-        Assert.True(Key(form, tabs, Keys.Left));
-        Assert.True(Key(form, tabs, Keys.Home));
-        Assert.True(Key(form, Get<TextBox>(form, "textNewAlbumName"), Keys.Tab | Keys.Control));
-        Assert.False(Key(form, Get<TextBox>(form, "textNewAlbumName"), Keys.Left));
-        Assert.Same(Get<TabPage>(form, "tabPagesSelectAlbum"), Page(form));
+        CheckKeys(SignIn());
     }
 }

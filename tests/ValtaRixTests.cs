@@ -1,8 +1,6 @@
 using System;
-using System.Collections;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using ValtaRix;
 using Xunit;
@@ -52,16 +50,7 @@ public class ValtaRixTests : UploaderTest
     [Fact]
     public void F1_StartsFromTheFileListAndCulture()
     {
-        Main(typeof(PhotoUploader));
-        Assert.Equal(new[] { "This program can only be launched from inside Quaretix Photo Studio." }, Messages);
-        CloseWindows = true;
-        Main(typeof(PhotoUploader), FileList());
-        Assert.Equal("cs-CZ", Thread.CurrentThread.CurrentUICulture.Name);
-        Main(typeof(PhotoUploader), FileList(), "en-US");
-        Assert.Equal("en-US", Thread.CurrentThread.CurrentUICulture.Name);
-        PhotoUploader form = new PhotoUploader(FileList(), "en-US");
-        Assert.Equal(FormStartPosition.CenterScreen, form.StartPosition);
-        Assert.Same(Get<TabPage>(form, "tabStart"), Page(form));
+        CheckStart(typeof(PhotoUploader));
     }
 
     [Fact]
@@ -257,12 +246,6 @@ public class ValtaRixTests : UploaderTest
     [Fact]
     public void F10_KeysNeverChangeThePage()
     {
-        PhotoUploader form = Open();
-        TabControl tabs = Get<TabControl>(form, "tabControl");
-        Assert.True(Key(form, tabs, Keys.Right));
-        Assert.True(Key(form, tabs, Keys.End));
-        Assert.True(Key(form, Get<TextBox>(form, "textNewAlbumName"), Keys.Tab | Keys.Control));
-        Assert.False(Key(form, Get<TextBox>(form, "textNewAlbumName"), Keys.Right));
-        Assert.Same(Get<TabPage>(form, "tabPagesSelectAlbum"), Page(form));
+        CheckKeys(Open());
     }
 }
