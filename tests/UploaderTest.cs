@@ -111,6 +111,27 @@ public abstract class UploaderTest : IDisposable
         Assert.Same(Get<TabPage>(form, "tabPagesSelectAlbum"), tabs.SelectedTab);
     }
 
+    /// <summary>
+    /// Clicks the album link with a stand-in for the desktop's opener first on PATH, and returns
+    /// what it was asked to open.
+    /// </summary>
+    protected string OpenLink(Form form)
+    {
+        string bin = Path.Combine(Folder, "bin");
+        string opened = Path.Combine(Folder, "opened");
+        Directory.CreateDirectory(bin);
+        File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" > " + opened + ".tmp && mv " + opened + ".tmp " + opened + "\n");
+        System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(bin, "xdg-open")).WaitForExit();
+        string path = Environment.GetEnvironmentVariable("PATH");
+        Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+        LinkLabel link = Get<LinkLabel>(form, "linkAlbumURL");
+        Call(form, "linkAlbumURL_LinkClicked", link, new LinkLabelLinkClickedEventArgs(link.Links[0]));
+        Environment.SetEnvironmentVariable("PATH", path);
+        for (int i = 0; i < 100 && !File.Exists(opened); i++)
+            Thread.Sleep(50);
+        return File.ReadAllText(opened).Trim();
+    }
+
     protected static T Show<T>(T form) where T : Form
     {
         form.Show();

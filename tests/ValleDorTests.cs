@@ -168,7 +168,7 @@ public class ValleDorTests : UploaderTest
         PhotoUploader form = Upload(SignIn(), "radioOriginalSize");
         Assert.Same(Get<TabPage>(form, "tabCopySuccess"), Page(form));
         Assert.False(Get<Label>(form, "labelFileCopyError").Visible);
-        Assert.Equal(new Uri(Album + "/").ToString(), Get<LinkLabel>(form, "linkAlbumURL").Links[0].LinkData);
+        Assert.Equal(new Uri(Album + "/").ToString(), OpenLink(form));
         Click(form, "buttonCancel");
         Assert.True(form.IsDisposed);
     }

@@ -213,9 +213,8 @@ public class ValtaRixTests : UploaderTest
         Type(form, "textNewAlbumName", "Trip");
         Upload(form, "radioStandardSize");
         Assert.Same(Get<TabPage>(form, "tabCopySuccess"), Page(form));
-        LinkLabel link = Get<LinkLabel>(form, "linkAlbumURL");
-        Assert.Equal(new Uri(AlbumFolder("1") + "/").AbsoluteUri, link.Links[0].LinkData);
-        Assert.True(link.Visible);
+        Assert.True(Get<LinkLabel>(form, "linkAlbumURL").Visible);
+        Assert.Equal(new Uri(AlbumFolder("1") + "/").AbsoluteUri, OpenLink(form));
         Assert.Equal(form.GetResString("STR_END"), Get<Button>(form, "buttonCancel").Text);
         form.Close();
         form = Open();

@@ -1742,7 +1742,8 @@ namespace ValleDor {
         private void linkAlbumURL_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
             string target = e.Link.LinkData as string;
             if (target != null) {
-                Process.Start(target);
+                // Mono's shell execute starts no opener, so the desktop's opener is called.
+                Process.Start("xdg-open", target);
             }
         }
 
