@@ -24,7 +24,7 @@ namespace Facebook.Rest
         public string AuthToken;
         public Auth Auth;
 
-        public Api(UserSession session)
+        internal Api(UserSession session)
         {
             Auth = new Auth(session);
         }
@@ -34,7 +34,7 @@ namespace Facebook.Rest
     {
         private UserSession session;
 
-        public Auth(UserSession session)
+        internal Auth(UserSession session)
         {
             this.session = session;
         }
@@ -49,7 +49,7 @@ namespace Facebook.Rest
     {
         public UserSession Session;
 
-        public Users(UserSession session)
+        internal Users(UserSession session)
         {
             Session = session;
         }
@@ -68,7 +68,7 @@ namespace Facebook.Rest
     {
         private UserSession session;
 
-        public Photos(UserSession session)
+        internal Photos(UserSession session)
         {
             this.session = session;
         }

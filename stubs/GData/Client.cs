@@ -6,7 +6,7 @@ using System.IO;
 
 namespace Google.GData.Client
 {
-    public static class LocalStore
+    internal static class LocalStore
     {
         public static string Root
         {
@@ -35,14 +35,14 @@ namespace Google.GData.Client
         public AtomTextConstruct Title = new AtomTextConstruct();
         public AtomTextConstruct Summary = new AtomTextConstruct();
         public Uri AlternateUri;
-        public Service Service;
+        internal Service Service;
 
         /// <summary>
         /// The file that Update writes the entry's details to.
         /// </summary>
         internal string DetailsFile;
 
-        protected virtual string[] Details()
+        internal virtual string[] Details()
         {
             return new string[] { Title.Text, Summary.Text };
         }
@@ -90,7 +90,7 @@ namespace Google.GData.Client
         /// <summary>
         /// Throws for a token that the store did not issue.
         /// </summary>
-        public void CheckToken()
+        internal void CheckToken()
         {
             if (string.IsNullOrEmpty(token) || !File.Exists(LocalStore.TokenFile(token)))
                 throw new UnauthorizedAccessException("Unknown or expired token.");

@@ -12,7 +12,7 @@ namespace Google.GData.Photos
 {
     public class PicasaQuery
     {
-        public string Uri;
+        internal string Uri;
 
         public PicasaQuery(string uri)
         {
@@ -54,7 +54,7 @@ namespace Google.GData.Photos
         internal string AlbumId;
         internal string Access;
 
-        protected override string[] Details()
+        internal override string[] Details()
         {
             if (Location == null)
                 return base.Details();
@@ -65,7 +65,7 @@ namespace Google.GData.Photos
 
     public class AlbumEntry : PicasaEntry
     {
-        protected override string[] Details()
+        internal override string[] Details()
         {
             return new string[] { Title.Text, Summary.Text, Access };
         }
