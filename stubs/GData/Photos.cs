@@ -100,14 +100,15 @@ namespace Google.GData.Photos
 
         private AlbumEntry ReadAlbum(string folder)
         {
-            string[] details = File.Exists(Path.Combine(folder, "album.txt")) ? File.ReadAllLines(Path.Combine(folder, "album.txt")) : new string[0];
+            string info = Path.Combine(folder, "album.txt");
+            string[] details = File.Exists(info) ? File.ReadAllLines(info) : new string[0];
             AlbumEntry album = new AlbumEntry();
             album.AlbumId = Path.GetFileName(folder);
             album.Title.Text = details.Length > 0 ? details[0] : album.AlbumId;
             album.Summary.Text = details.Length > 1 ? details[1] : "";
             album.Access = details.Length > 2 ? details[2] : "";
             album.AlternateUri = new Uri(folder + Path.DirectorySeparatorChar);
-            album.DetailsFile = Path.Combine(folder, "album.txt");
+            album.DetailsFile = info;
             album.Service = this;
             return album;
         }
