@@ -92,7 +92,7 @@ public abstract class UploaderTest : IDisposable
         Assert.Equal("en-US", Thread.CurrentThread.CurrentUICulture.Name);
         Form form = (Form)Activator.CreateInstance(uploader, FileList(), "en-US");
         Assert.Equal(FormStartPosition.CenterScreen, form.StartPosition);
-        Assert.Same(Get<TabPage>(form, "tabStart"), Get<TabControl>(form, "tabControl").SelectedTab);
+        Assert.Same(Get<TabPage>(form, "tabStart"), Page(form));
     }
 
     /// <summary>
@@ -108,7 +108,7 @@ public abstract class UploaderTest : IDisposable
         Assert.True(Key(form, tabs, Keys.End));
         Assert.True(Key(form, name, Keys.Tab | Keys.Control));
         Assert.False(Key(form, name, Keys.Right));
-        Assert.Same(Get<TabPage>(form, "tabPagesSelectAlbum"), tabs.SelectedTab);
+        Assert.Same(Get<TabPage>(form, "tabPagesSelectAlbum"), Page(form));
     }
 
     /// <summary>
@@ -130,6 +130,11 @@ public abstract class UploaderTest : IDisposable
         for (int i = 0; i < 100 && !File.Exists(opened); i++)
             Thread.Sleep(50);
         return File.ReadAllText(opened).Trim();
+    }
+
+    protected static TabPage Page(Form form)
+    {
+        return Get<TabControl>(form, "tabControl").SelectedTab;
     }
 
     protected static T Show<T>(T form) where T : Form

@@ -14,11 +14,6 @@ public class ValleDorTests : UploaderTest
         get { return Path.Combine(Folder, "picasa", "bob", "1"); }
     }
 
-    TabPage Page(PhotoUploader form)
-    {
-        return Get<TabControl>(form, "tabControl").SelectedTab;
-    }
-
     PhotoUploader SignIn(string password = "secret", string list = null, string culture = "en-US")
     {
         PhotoUploader form = Show(new PhotoUploader(list ?? FileList(), culture));

@@ -32,11 +32,6 @@ public class ValtaRixTests : UploaderTest
         return Show(new PhotoUploader(FileList(), "en-US"));
     }
 
-    TabPage Page(PhotoUploader form)
-    {
-        return Get<TabControl>(form, "tabControl").SelectedTab;
-    }
-
     /// <summary>
     /// Goes from the album page through the size page, with the size radio given, to the end.
     /// </summary>
