@@ -1742,8 +1742,12 @@ namespace ValleDor {
         private void linkAlbumURL_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
             string target = e.Link.LinkData as string;
             if (target != null) {
-                // Mono's shell execute starts no opener, so the desktop's opener is called.
-                Process.Start("xdg-open", target);
+                try {
+                    Process.Start(target);
+                } catch (Win32Exception) {
+                    // Mono's shell execute starts no opener, so the desktop's opener is called.
+                    Process.Start("xdg-open", target);
+                }
             }
         }
 

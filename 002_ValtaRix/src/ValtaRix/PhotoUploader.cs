@@ -1073,9 +1073,18 @@ namespace ValtaRix
         private void linkAlbumURL_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             string albumurl = e.Link.LinkData as string;
-            // Mono's shell execute starts no opener, so the desktop's opener is called.
             if (albumurl != null)
-                Process.Start("xdg-open", albumurl);
+            {
+                try
+                {
+                    Process.Start(albumurl);
+                }
+                catch (System.ComponentModel.Win32Exception)
+                {
+                    // Mono's shell execute starts no opener, so the desktop's opener is called.
+                    Process.Start("xdg-open", albumurl);
+                }
+            }
         }
 
         private void radioOriginalSize_CheckedChanged(object sender, EventArgs e)
