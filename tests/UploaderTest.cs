@@ -112,6 +112,22 @@ public abstract class UploaderTest : IDisposable
     }
 
     /// <summary>
+    /// The sharpening of both programs: every inner pixel is worked out from its own neighbours,
+    /// the one-pixel border stays as it is.
+    /// </summary>
+    protected static void CheckSharpen(Func<System.Drawing.Bitmap, int, bool> sharpen)
+    {
+        using (System.Drawing.Bitmap b = new System.Drawing.Bitmap(8, 8, System.Drawing.Imaging.PixelFormat.Format24bppRgb))
+        {
+            for (int i = 0; i < 64; i++)
+                b.SetPixel(i % 8, i / 8, System.Drawing.Color.FromArgb(100, 100, 100));
+            b.SetPixel(6, 6, System.Drawing.Color.FromArgb(110, 110, 110));
+            Assert.True(sharpen(b, 9));
+            Assert.Equal(new[] { "6,5=99", "5,6=99", "6,6=113" }, Enumerable.Range(0, 64).Where(i => b.GetPixel(i % 8, i / 8).G != 100).Select(i => i % 8 + "," + i / 8 + "=" + b.GetPixel(i % 8, i / 8).G));
+        }
+    }
+
+    /// <summary>
     /// Clicks the album link with a stand-in for the desktop's opener first on PATH, and returns
     /// what it was asked to open.
     /// </summary>

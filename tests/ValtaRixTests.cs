@@ -202,6 +202,12 @@ public class ValtaRixTests : UploaderTest
     }
 
     [Fact]
+    public void F7_SharpenWritesEveryInnerPixelAndKeepsTheBorder()
+    {
+        CheckSharpen(PhotoUploader.Sharpen);
+    }
+
+    [Fact]
     public void F8_EndPagesShowTheLinkOrTheError()
     {
         PhotoUploader form = Open();

@@ -104,14 +104,13 @@ namespace ValtaRix
 
             public bool ReadXMLFile(string path)
             {
-                // These are not reset per element, so a file element without one of the attributes
-                // reuses the value from the previous element.
                 string strPath="";
                 string strDescription="";
+                XmlTextReader r = null;
 
                 try
                 {
-                    XmlTextReader r = new XmlTextReader(path);
+                    r = new XmlTextReader(path);
                     // With no resolver, external DTDs and entities are not fetched while parsing
                     // the list.
                     r.XmlResolver = null;
@@ -130,6 +129,10 @@ namespace ValtaRix
 	                                    if (r.Name=="D") strDescription=r.Value;
                                     };
                                     Files.Add(new FileAttrib(strPath,strDescription));
+                                    // A file element without one of the attributes gets an empty
+                                    // string, not the value of the previous element.
+                                    strPath="";
+                                    strDescription="";
                                 }
                                 break;
                             case XmlNodeType.Attribute :
@@ -146,6 +149,10 @@ namespace ValtaRix
                     // Entries read before a parse error stay in the list, but the caller treats
                     // false as fatal.
                     return false;
+                }
+                finally
+                {
+                    if (r != null) r.Close();
                 }
 
                 return true;
@@ -413,6 +420,10 @@ namespace ValtaRix
             if (!Files.ReadXMLFile(arg))
             {
                  MessageBox.Show(GetResString("STR_READFILELISTERROR"), GetResString("STR_ERROR"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                 // Without the whole list there is nothing to upload, so the window closes as soon
+                 // as it is shown, in place of the sign-in.
+                 Shown -= PhotoUploader_Shown;
+                 Shown += delegate { Close(); };
                  return;
             }
 
@@ -641,7 +652,7 @@ namespace ValtaRix
             byte* p = (byte*)(void*)Scan0;
             byte* pSrc = (byte*)(void*)SrcScan0;
 
-            int nOffset = stride - b.Width * 3;
+            int nOffset = stride - (b.Width - 2) * 3;
             int nWidth = b.Width - 2;
             int nHeight = b.Height - 2;
 
@@ -702,6 +713,7 @@ namespace ValtaRix
 
             b.UnlockBits(bmData);
             bSrc.UnlockBits(bmSrc);
+            bSrc.Dispose();
 
             return true;
         }
@@ -732,8 +744,13 @@ namespace ValtaRix
             // An image is kept only when it is strictly smaller on both axes. A side equal to its
             // limit still goes through resizing. For example, 720x500 with 720x720 limits gets
             // scale 1, and is re-encoded and sharpened at the same size.
-            if (w<Width && h <Height) return path;
+            if (w<Width && h <Height)
+            {
+                img.Dispose();
+                return path;
+            }
 
+            System.Drawing.Bitmap b = null;
             try
             {
                 // The axis that overshoots its limit more decides the scale, so both sides fit.
@@ -752,7 +769,7 @@ namespace ValtaRix
                 if (nw > Width) nw = Width;
                 if (nh > Height) nh = Height;
 
-                System.Drawing.Bitmap b = new System.Drawing.Bitmap(nw, nh, PixelFormat.Format24bppRgb);
+                b = new System.Drawing.Bitmap(nw, nh, PixelFormat.Format24bppRgb);
 
                 b.SetResolution(img.HorizontalResolution, img.VerticalResolution);
                 System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(b);
@@ -783,8 +800,10 @@ namespace ValtaRix
                 }
 
                 // The saved name is the temporary file name with its extension replaced by "jpg".
-                // The caller deletes this file after uploading it.
+                // The empty ".tmp" file is deleted at once; the caller deletes the saved file after
+                // uploading it.
                 string pathd=System.IO.Path.GetTempFileName();
+                File.Delete(pathd);
                 int pos=pathd.LastIndexOf(".");
                 if (pos>0)
                 {
@@ -813,6 +832,11 @@ namespace ValtaRix
             {
                 return path;
             }
+            finally
+            {
+                img.Dispose();
+                if (b != null) b.Dispose();
+            }
 
         }
 
@@ -827,9 +851,13 @@ namespace ValtaRix
             int w = img.Width;
             int h = img.Height;
 
-            if (w<Width && h <Height) return false;
+            if (w<Width && h <Height)
+            {
+                img.Dispose();
+                return false;
+            }
 
-
+            System.Drawing.Bitmap b = null;
             try
             {
                 float xs = ((float)w / (float)Width);
@@ -844,7 +872,7 @@ namespace ValtaRix
                 if (nw > Width) nw = Width;
                 if (nh > Height) nh = Height;
 
-                System.Drawing.Bitmap b = new System.Drawing.Bitmap(nw, nh, PixelFormat.Format24bppRgb);
+                b = new System.Drawing.Bitmap(nw, nh, PixelFormat.Format24bppRgb);
 
                 b.SetResolution(img.HorizontalResolution, img.VerticalResolution);
                 System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(b);
@@ -887,6 +915,11 @@ namespace ValtaRix
             catch
             {
                 return false;
+            }
+            finally
+            {
+                img.Dispose();
+                if (b != null) b.Dispose();
             }
 
         }
@@ -980,10 +1013,16 @@ namespace ValtaRix
                     }
 
                     FileInfo fi=new FileInfo(resizedfname);
-                    facebookService1.Photos.Upload(albumid, desc, fi);
-                    // The original file is never deleted, because ResizeImage returns the input
-                    // path whenever it did not write a new file.
-                    if (resizedfname!=fname) File.Delete(resizedfname);
+                    try
+                    {
+                        facebookService1.Photos.Upload(albumid, desc, fi);
+                    }
+                    finally
+                    {
+                        // The original file is never deleted, because ResizeImage returns the
+                        // input path whenever it did not write a new file.
+                        if (resizedfname!=fname) File.Delete(resizedfname);
+                    }
 
                     progressUploading.Value=n+1;
                     Application.DoEvents();
@@ -1133,6 +1172,7 @@ namespace ValtaRix
            if (!Login())
            {
                 Close();
+                return;
            }
 
             if (LoadAlbums())
