@@ -144,17 +144,25 @@ public class ValleDorTests : UploaderTest
         Assert.Equal("In spring", File.ReadAllLines(Album + "/photo2.jpg.txt")[1]);
     }
 
-    [Fact]
-    public void P8_NonJpegOriginalIsConvertedForOriginalSize()
+    [Theory]
+    [InlineData("radioOriginalSize")]
+    [InlineData("radioStandardSize")]
+    public void P8_NonJpegIsConvertedAtOriginalSizeAndWhenSmallerThanTheBox(string size)
     {
         string png = Path.Combine(Folder, "photo.png");
         using (Image image = Image.FromFile(Examples + "/photo2.jpg"))
             image.Save(png, ImageFormat.Png);
-        Upload(SignIn(list: FileList("<file path='" + png + "' D='converted'/>")), "radioOriginalSize");
+        Upload(SignIn(list: FileList("<file path='" + png + "' D='converted'/>")), size);
         string uploaded = Directory.GetFiles(Album, "*.jpg").Single();
         using (Image image = Image.FromFile(uploaded))
             Assert.Equal(ImageFormat.Jpeg, image.RawFormat);
         Assert.False(File.Exists(Path.Combine(Path.GetTempPath(), Path.GetFileName(uploaded))));
+    }
+
+    [Fact]
+    public void P8_SharpenWritesEveryInnerPixelAndKeepsTheBorder()
+    {
+        CheckSharpen(PhotoUploader.Sharpen);
     }
 
     [Fact]

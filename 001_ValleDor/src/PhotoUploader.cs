@@ -217,9 +217,10 @@ namespace ValleDor {
                 string Description = "";
                 string Latitude = "";
                 string Longitude = "";
+                XmlTextReader reader = null;
 
                 try {
-                    XmlTextReader reader = new XmlTextReader(path);
+                    reader = new XmlTextReader(path);
                     // With no resolver, external DTDs and entities referenced by the list are not
                     // fetched.
                     reader.XmlResolver = null;
@@ -249,6 +250,7 @@ namespace ValleDor {
                                     }
 
                                     Files.Add(new FileAttrib(Path, Title, Description, Latitude, Longitude));
+                                    Path = "";
                                     Title = "";
                                     Description = "";
                                     Latitude = "";
@@ -272,6 +274,10 @@ namespace ValleDor {
                     // Any read or parse error reports failure. Entries added before the error stay
                     // in the list.
                     return false;
+                } finally {
+                    if (reader != null) {
+                        reader.Close();
+                    }
                 }
                 return true;
             }
@@ -492,9 +498,12 @@ namespace ValleDor {
             InitializeComponent();
 
             Files = new UploadedFiles();
-            // On a read error the message is shown and the remaining setup is skipped.
+            // On a read error the message is shown, the remaining setup is skipped and the window
+            // closes as soon as it is shown, in place of the sign-in.
             if (!Files.ReadXMLFile(arg)) {
                 MessageBox.Show(GetResString("STR_READFILELISTERROR"), GetResString("STR_ERROR"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                Shown -= PhotoUploader_Shown;
+                Shown += delegate { Close(); };
                 return;
             }
 
@@ -1204,7 +1213,7 @@ namespace ValleDor {
                 byte* p = (byte*)(void*)Scan0;
                 byte* pSrc = (byte*)(void*)SrcScan0;
 
-                int nOffset = stride - b.Width * 3;
+                int nOffset = stride - (b.Width - 2) * 3;
                 int nWidth = b.Width - 2;
                 int nHeight = b.Height - 2;
 
@@ -1275,6 +1284,7 @@ namespace ValleDor {
 
                 b.UnlockBits(bmData);
                 bSrc.UnlockBits(bmSrc);
+                bSrc.Dispose();
                 return true;
             }
         }
@@ -1309,9 +1319,11 @@ namespace ValleDor {
             // Both sides must be strictly smaller than the box to skip work. A 1600x900 photo in a
             // 1600 box is still re-encoded and sharpened at scale 1.
             if ((OriginalWidth < Width) && (OriginalHeight < Height)) {
+                SourceImage.Dispose();
                 return path;
             }
 
+            Bitmap tempImage = null;
             try {
                 // The side that overshoots its limit by the larger ratio decides the scale. For
                 // 4000x3000 into 1600x1600, the ratios are 2.5 and 1.875, so proc = 1600/4000 =
@@ -1340,7 +1352,7 @@ namespace ValleDor {
                 }
 
                 // jpeg support only 24 or 32 pixels per pixel !!!
-                Bitmap tempImage = new Bitmap(imageWidth, imageHeight, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+                tempImage = new Bitmap(imageWidth, imageHeight, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
                 // Copies the source DPI so the resized file reports the same resolution.
                 tempImage.SetResolution(SourceImage.HorizontalResolution, SourceImage.VerticalResolution);
 
@@ -1375,9 +1387,11 @@ namespace ValleDor {
                     index = index + 1;
                 }
 
-                // GetTempFileName returns a unique name ending in ".tmp". Only the text after the
-                // last dot is replaced, so the uploaded file name ends in ".jpg".
+                // GetTempFileName returns a unique name ending in ".tmp" and creates that empty
+                // file, which is deleted. Only the text after the last dot is replaced, so the
+                // uploaded file name ends in ".jpg".
                 string destfile = Path.GetTempFileName();
+                File.Delete(destfile);
                 int idx = destfile.LastIndexOf(".");
                 if (idx > 0) {
                     string prefix = destfile.Substring(0, idx + 1);
@@ -1402,6 +1416,11 @@ namespace ValleDor {
                 // Any failure falls back to the original file, which the caller then uploads
                 // unchanged.
                 return path;
+            } finally {
+                SourceImage.Dispose();
+                if (tempImage != null) {
+                    tempImage.Dispose();
+                }
             };
         }
 
@@ -1414,6 +1433,7 @@ namespace ValleDor {
 
             try {
                 string destfile = Path.GetTempFileName();
+                File.Delete(destfile);
                 int idx = destfile.LastIndexOf(".");
                 if (idx > 0) {
                     string prefix = destfile.Substring(0, idx + 1);
@@ -1432,6 +1452,8 @@ namespace ValleDor {
                 return (destfile);
             } catch {
                 return path;
+            } finally {
+                SourceImage.Dispose();
             };
         }
 
@@ -1543,8 +1565,8 @@ namespace ValleDor {
                     labelUploadFileName.Text = Path;
                     labelUploadFileName.Update();
 
-                    // needconvert only matters when ResizeType is 0. In the resize modes
-                    // ResizeImage decides what is sent.
+                    // needconvert matters when ResizeType is 0, and in the resize modes when
+                    // ResizeImage leaves the original file as it is.
                     bool needconvert = false;
                     // A name with no dot, or whose only dot is the first character, is treated as
                     // JPEG.
@@ -1557,8 +1579,9 @@ namespace ValleDor {
 
                     }
 
+                    string filename = Path;
+                    FileStream fileStream = null;
                     try {
-                        string filename;
                         if (ResizeType == 0) {
                             if (needconvert) {
                                 filename = ConvertImageToJPEG(Path);
@@ -1567,13 +1590,16 @@ namespace ValleDor {
                             }
                         } else {
                             filename = ResizeImage(Path, MaxX, MaxY);
+                            if (needconvert && (filename == Path)) {
+                                filename = ConvertImageToJPEG(Path);
+                            }
                         }
 
                         Uri postUri = new Uri(PicasaQuery.CreatePicasaUri(userName, albumId));
 
                         // open the file
                         FileInfo fileInfo = new FileInfo(filename);
-                        FileStream fileStream = fileInfo.OpenRead();
+                        fileStream = fileInfo.OpenRead();
 
                         PicasaEntry entry = (PicasaEntry)picasaService.Insert(postUri, fileStream, "image/jpeg", filename);
                         entry.Summary.Text = Description;
@@ -1603,20 +1629,20 @@ namespace ValleDor {
                         }
                         catch {}
 
-
-
-                        // clean up
-                        fileStream.Close();
+                    } catch {
+                        // Counts files whose upload threw. Despite its name, UploadedCount drives
+                        // the failure codes below.
+                        UploadedCount++;
+                    } finally {
+                        // clean up, also after a failed upload
+                        if (fileStream != null) {
+                            fileStream.Close();
+                        }
                         // Only temporary files made by ResizeImage or ConvertImageToJPEG differ
                         // from the source path.
                         if (filename != Path) {
                             File.Delete(filename);
                         }
-
-                    } catch {
-                        // Counts files whose upload threw. Despite its name, UploadedCount drives
-                        // the failure codes below.
-                        UploadedCount++;
                     }
 
                     progressUploading.Value = idx + 1;
