@@ -431,9 +431,8 @@ namespace ValleDor {
                         if (this.ActiveControl is TabControl)
                             return true;
                         break;
-                    // LButton | Back | Control has the same value as Ctrl+Tab, which is blocked
-                    // whatever control has focus.
-                    case Keys.LButton | Keys.Back | Keys.Control:
+                    // Ctrl+Tab is blocked whatever control has focus.
+                    case Keys.Tab | Keys.Control:
                         return true;
                 }
             }
