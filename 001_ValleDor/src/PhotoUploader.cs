@@ -1477,7 +1477,7 @@ namespace ValleDor {
             int cnt;
             int MaxX = 720;
             int MaxY = 720;
-            int UploadedCount = 0;
+            int FailedCount = 0;
 
             // ResizeType uses the same 0/1/2 codes that SaveToRegistry stores.
             int ResizeType;
@@ -1629,9 +1629,8 @@ namespace ValleDor {
                         catch {}
 
                     } catch {
-                        // Counts files whose upload threw. Despite its name, UploadedCount drives
-                        // the failure codes below.
-                        UploadedCount++;
+                        // Counts files whose upload threw, for the failure codes below.
+                        FailedCount++;
                     } finally {
                         // clean up, also after a failed upload
                         if (fileStream != null) {
@@ -1659,8 +1658,8 @@ namespace ValleDor {
                 return 3;
             }
 
-            if (UploadedCount == 0) return 0;
-            if (UploadedCount < cnt) return 1;
+            if (FailedCount == 0) return 0;
+            if (FailedCount < cnt) return 1;
 
             return 2;
         }
