@@ -110,7 +110,7 @@ namespace ValleDor {
                 this.height = height;
             }
 
-            public string GetTemString {
+            public string GetSizeText {
                 get {
                     return String.Format("{0}", width, height);
                 }
@@ -522,9 +522,9 @@ namespace ValleDor {
 
             comboPhotoSize.DataSource = PS;
 
-            // SelectedValue becomes the preset width. The display text comes from GetTemString.
+            // SelectedValue becomes the preset width. The display text comes from GetSizeText.
             comboPhotoSize.ValueMember = "GetWidth";
-            comboPhotoSize.DisplayMember = "GetTemString";
+            comboPhotoSize.DisplayMember = "GetSizeText";
             // Index 2 is the fallback that LoadFromRegistry keeps when no saved size matches.
             comboPhotoSize.SelectedIndex = 2;
 
