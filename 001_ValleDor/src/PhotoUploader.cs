@@ -129,7 +129,7 @@ namespace ValleDor {
             }
 
             public override string ToString() {
-                return String.Format("{0}", width, height); ;
+                return String.Format("{0}", width, height);
             }
         }
 
@@ -1369,8 +1369,6 @@ namespace ValleDor {
                 graphicsImg.Dispose();
                 graphattr.Dispose();
 
-                int index = 0;
-
                 // Copies the source metadata property items onto the new image. Items with no data
                 // are skipped because SetPropertyItem needs a value to write.
                 foreach (PropertyItem item in SourceImage.PropertyItems) {
@@ -1383,7 +1381,6 @@ namespace ValleDor {
                     }
 
                     tempImage.SetPropertyItem(item);
-                    index = index + 1;
                 }
 
                 // GetTempFileName returns a unique name ending in ".tmp" and creates that empty

@@ -787,7 +787,6 @@ namespace ValtaRix
 
                 g.Dispose();
                 atr.Dispose();
-                int propidk=0;
                 // Every non-empty metadata item of the source is copied unchanged onto the smaller
                 // image.
                 foreach (PropertyItem p in img.PropertyItems)
@@ -795,7 +794,6 @@ namespace ValtaRix
                     if (p.Len != 0 && p.Value!=null)
                     {
                         b.SetPropertyItem(p);
-                        propidk++;
                     }
                 }
 
@@ -896,7 +894,6 @@ namespace ValtaRix
                     propidk++;
                 }
 
-                string pathd=destpath;
                 ImageCodecInfo myImageCodecInfo;
                 Encoder myEncoder;
                 EncoderParameter myEncoderParameter;
@@ -908,7 +905,7 @@ namespace ValtaRix
                 myEncoderParameter = new EncoderParameter(myEncoder, 90L);
                 myEncoderParameters.Param[0] = myEncoderParameter;
 
-                b.Save(pathd, myImageCodecInfo, myEncoderParameters);
+                b.Save(destpath, myImageCodecInfo, myEncoderParameters);
 
                 return true;
             }
