@@ -182,12 +182,12 @@ namespace ValtaRix
             // ResizeType is 0 for original size, 1 for the standard size and 2 for user size. The
             // limits are stored as the raw text typed by the user.
             if (radioOriginalSize.Checked)
-                rkey.SetValue("ResizeType", 0);
+                rkey.SetValue("ResizeType", (int)resize_type.RESIZE_FULLSIZE);
             else
             if (radioStandardSize.Checked)
-                rkey.SetValue("ResizeType", 1);
+                rkey.SetValue("ResizeType", (int)resize_type.RESIZE_STANDARD);
             else
-            rkey.SetValue("ResizeType", 2);
+            rkey.SetValue("ResizeType", (int)resize_type.RESIZE_USER);
 
             rkey.SetValue("ResizeMaxWidth", textMaxWidth.Text);
             rkey.SetValue("ResizeMaxHeight", textMaxHeight.Text);
@@ -214,11 +214,11 @@ namespace ValtaRix
 
             // A missing value means standard size, and any value other than 0 or 1 selects user
             // size.
-            int res=(int)(rkey.GetValue("ResizeType", 1));
-            if (res == 0)
+            resize_type res=(resize_type)(rkey.GetValue("ResizeType", resize_type.RESIZE_STANDARD));
+            if (res == resize_type.RESIZE_FULLSIZE)
                 radioOriginalSize.Checked = true;
             else
-                if (res == 1)
+                if (res == resize_type.RESIZE_STANDARD)
                     radioStandardSize.Checked = true;
                 else
                     radioUserSize.Checked = true;
@@ -930,24 +930,24 @@ namespace ValtaRix
           labelWizardDescription.Text = GetResString("STR_IMAGEUPLOADINGTITLE2");
           tabControl.SelectedTab = tabPageCopyImages;
           Application.DoEvents();
-          int propid;
+          resize_type resizeType;
           int destwidth=720;
           int destheight=720;
 
           if (radioOriginalSize.Checked)
           {
-             propid=0;
+             resizeType=resize_type.RESIZE_FULLSIZE;
           }
           else
           if (radioStandardSize.Checked)
           {
-             propid=1;
+             resizeType=resize_type.RESIZE_STANDARD;
              destwidth=720;
              destheight=720;
           }
           else
           {
-            propid=2;
+            resizeType=resize_type.RESIZE_USER;
             // Any non-numeric entry resets both sides to 500x500, even if the other side was
             // valid. A parsed value of zero or less falls back to 720 for that side only.
             try
@@ -1000,7 +1000,7 @@ namespace ValtaRix
                     Files.GetItem(n,out fname,out desc);
                     labelUploadFileName.Text = fname;
                     labelUploadFileName.Update();
-                    if (propid==0)
+                    if (resizeType==resize_type.RESIZE_FULLSIZE)
                     {
                         resizedfname=fname;
                     }
