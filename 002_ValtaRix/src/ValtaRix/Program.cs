@@ -27,12 +27,12 @@ namespace ValtaRix
                 if (args.Count() < 2)
                 {
                     // A lone path argument falls back to the Czech interface culture.
-                    Application.Run(new PhotoUploader(args[0].ToString(), "cs-CZ"));
+                    Application.Run(new PhotoUploader(args[0], "cs-CZ"));
                 }
                 else
                 {
                     // Arguments past the second are ignored.
-                    Application.Run(new PhotoUploader(args[0].ToString(), args[1].ToString()));
+                    Application.Run(new PhotoUploader(args[0], args[1]));
                 }
 
             }
